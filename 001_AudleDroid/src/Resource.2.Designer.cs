@@ -1,0 +1,12 @@
+namespace Audle.Droid {
+    public partial class Resource {
+        public partial class Style {
+            static Style() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Style() {
+            }
+        }
+    }
+}

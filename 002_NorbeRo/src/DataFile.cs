@@ -1,0 +1,11 @@
+namespace NorbeRo
+{
+    /// <summary>
+    /// Has only an empty constructor and holds no data.
+    /// </summary>
+    public class DataFile
+    {
+        public DataFile()
+        { }
+    }
+}
