@@ -165,9 +165,8 @@ namespace NorbeRo
 
             TimeSpan timeSpan = new TimeSpan();
             timeSpan = proc2.creationDateTime - proc1.creationDateTime;
-            // Only the milliseconds component of the difference is tested, so times that differ by
-            // whole seconds or more still count as the same; e.g. 2.000 s gives Milliseconds 0.
-            if (timeSpan.Milliseconds != 0)
+            // The whole difference is tested, to the millisecond that the process file keeps.
+            if ((long)timeSpan.TotalMilliseconds != 0)
                 return false;
 
 

@@ -180,8 +180,8 @@ namespace NorbeRo
             // file extension; without it a document path cannot be started.
             pfi.UseShellExecute = true;
 
-            // Takes the directory of the split-off path component, so the working directory is one
-            // level above what that variable holds.
+            // The split-off folder keeps its trailing separator, so GetDirectoryName gives that
+            // folder itself: the file's own folder becomes the working directory.
             pfi.WorkingDirectory = Path.GetDirectoryName(filePathNoFileName);
             pfi.FileName = fileFullPath;
             // The "OPEN" verb asks the shell for the associated application's default open action.
@@ -236,7 +236,8 @@ namespace NorbeRo
         {
             // Throws IndexOutOfRangeException when no process has that name, because element 0 is
             // read without a length check.
-            Process[] procList = Process.GetProcessesByName(processName_includingEXE);
+            string processNameNoExt = FileIO.GetFileName_withFileExtensionStrippedOff(processName_includingEXE); //Because Process.GetProcessesByName cannot include the extension
+            Process[] procList = Process.GetProcessesByName(processNameNoExt);
             Process firstInstance = procList[0];
 
             // CloseMainWindow only asks the main window to close, so the program may refuse or

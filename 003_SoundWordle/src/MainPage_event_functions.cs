@@ -171,7 +171,7 @@ namespace SoundWordle
             // maximum length of second word
             string wordOneRead = "";
             string wordTwoRead = "";
-            if (NorbeRo.StringFuncs.DoesStringContainExactlyTwoSeperatedWords(answerEntryBox.Text, ref wordOneRead, ref wordTwoRead))
+            if (NorbeRo.StringFuncs.DoesStringContainExactlyTwoSeperatedWords(answerEntryBox.Text, out wordOneRead, out wordTwoRead))
             {
                 // Cuts word two to its answer length and rebuilds the text with a single space
                 // between the words.
@@ -234,7 +234,7 @@ namespace SoundWordle
                 string wordOneRead = "";
                 string wordTwoRead = "";
                 // Word-two tiles are only filled once the entry holds exactly two separated words.
-                if (!NorbeRo.StringFuncs.DoesStringContainExactlyTwoSeperatedWords(answerEntryBox.Text, ref wordOneRead, ref wordTwoRead))
+                if (!NorbeRo.StringFuncs.DoesStringContainExactlyTwoSeperatedWords(answerEntryBox.Text, out wordOneRead, out wordTwoRead))
                 {
                     return;
                 }
