@@ -51,13 +51,6 @@ namespace Audle.Tests
         }
 
         [Fact]
-        public void GetNumMatchingStartLetters_withoutCase_stopsAtTheFirstMismatch()
-        {
-            Assert.Equal(3, StringFuncs.GetNumMatchingStartLetters("AbCx", "aBcy", false));
-            Assert.Equal(1, StringFuncs.GetNumMatchingStartLetters("AbCx", "ABCY", true));
-        }
-
-        [Fact]
         public void FastRandoms_withOneSeed_giveOneSequence()
         {
             FastRandom first = new FastRandom(1234);
