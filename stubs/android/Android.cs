@@ -64,13 +64,11 @@ namespace Android.Content.PM
 
     public enum ScreenOrientation
     {
-        Unspecified = -1,
         Portrait = 1
     }
 
     public enum Permission
     {
-        Denied = -1,
         Granted = 0
     }
 }

@@ -45,12 +45,12 @@ namespace Audle.Tests
         {
             AddDaysFolder("2022_05_11", $"words=\"{words}\"\nsoundFile=\"clip.wav\"\n");
             Launch(new Uri(m_soundServerFolder).AbsoluteUri + "/");
-            PumpUntil(() => GetView<Button>("buttonGO").IsEnabled && GetTileRow(0).Count > 0);
+            PumpUntil(() => ResultText == "Enter two words above, then tap 'GO'" && GetTileRow(0).Count > 0);
         }
 
         void PumpUntil(Func<bool> condition)
         {
-            Assert.True(PhoneMainThread.PumpUntil(condition, m_timeLimit));
+            Assert.True(PhoneMainThread.PumpUntil(condition, m_timeLimit), PhoneLauncher.GetPageAsText(m_page));
         }
 
         T GetView<T>(string name) where T : Element
@@ -73,15 +73,21 @@ namespace Audle.Tests
         }
 
         /// <summary>
-        /// Types the guess, taps GO and waits until the row's last tile is revealed and the entry
-        /// cleared, then a little more for the timer thread to finish the attempt.
+        /// Types the guess, taps GO until the row's reveal starts (a tap while the timer thread
+        /// still ends the last attempt is ignored), and waits until the row is revealed and the
+        /// entry cleared.
         /// </summary>
         void Guess(string guess, int row)
         {
             Do("type " + guess);
-            Do("tap buttonGO");
-            PumpUntil(() => GetTileRow(row).Last().BackgroundColor != Color.White && AnswerEntry.Text == "");
-            PhoneMainThread.PumpUntil(() => false, TimeSpan.FromMilliseconds(200));
+            PumpUntil(() =>
+            {
+                if (GetTileRow(row)[0].BackgroundColor == Color.White)
+                {
+                    Do("tap buttonGO");
+                }
+                return GetTileRow(row).Last().BackgroundColor != Color.White && AnswerEntry.Text == "";
+            });
         }
 
         [Fact]
@@ -92,7 +98,7 @@ namespace Audle.Tests
             // Three tiles, the spacer, then four.
             Assert.Equal(8, GetTileRow(0).Count);
             Assert.Equal(8, GetTileRow(5).Count);
-            PumpUntil(() => ResultText == "Enter two words above, then tap 'GO'");
+            Assert.True(GetView<Button>("buttonGO").IsEnabled);
             Assert.True(AnswerEntry.IsEnabled);
             Assert.Equal("TYPE ANSWER HERE", AnswerEntry.Text);
         }
