@@ -174,9 +174,9 @@ namespace NorbeRo
 
         public static int GetFrequencyAndReset(ref int counter, int caller_callInterval_Msecs)
         {
-            // Integer division: with 250 ms, 12 counts give 12 * 4 = 48; with 300 ms the factor is
-            // 1000 / 300 = 3. A zero interval throws DivideByZeroException.
-            int counterPerSec = counter * (1000 / caller_callInterval_Msecs);
+            // Multiplies before dividing, so 12 counts in 300 ms give 40 and 5 in 2000 ms give 2.
+            // A zero interval throws DivideByZeroException.
+            int counterPerSec = counter * 1000 / caller_callInterval_Msecs;
             counter = 0;
             return counterPerSec;
         }

@@ -5,7 +5,7 @@ namespace NorbeRo
     public static class FileIO
     {
         /// <summary>
-        /// Drops any folder and the last extension, so "C:\apps\CKCL_disa.exe" and "CKCL_disa.exe"
+        /// Drops any folder and the last extension, so "/opt/apps/CKCL_disa.exe" and "CKCL_disa.exe"
         /// both give "CKCL_disa", the form Process.ProcessName takes.
         /// </summary>
         public static string GetFileName_withFileExtensionStrippedOff(string fileName)

@@ -31,7 +31,9 @@ namespace NorbeRo
             FileIO.GetSeperateFileAndPathFromFullPath(processFullPath, ref filePathNoFileNameStr, ref fileNameNoPath);
 
             Process process = new Process();
-            process.StartInfo.FileName = fileNameNoPath;
+            // The full path, since a bare file name is looked for in the current directory and on
+            // PATH, never in the working directory below.
+            process.StartInfo.FileName = processFullPath;
             // The working directory is set to the exe's folder, because some applications
             // misbehave when started from elsewhere.
             process.StartInfo.WorkingDirectory = filePathNoFileNameStr; //this is essential for some apps (like Craftcad rev 13.07.209) which misbehave horribly if the work dir isn't set to where the .exe is.

@@ -810,9 +810,8 @@ namespace NorbeRo
         {
             int columnNum = 0;
             bool bClickedOnASeperator = false;
-            // Looks only at characters before the clicked index, so the state reflects the
-            // character just left of the click.
-            for (int i = 0; i < lineStr.Length && i < charIndexClicked; i++)
+            // Looks at every character up to and including the clicked one.
+            for (int i = 0; i < lineStr.Length && i <= charIndexClicked; i++)
             {
                 if (lineStr[i] == seperatorChar)
                 {
@@ -831,8 +830,7 @@ namespace NorbeRo
             }
             if (bClickedOnASeperator == true)
             {
-                // -99 when the character just before the click is a separator, not only when the
-                // click is on one.
+                // The clicked character is a separator.
                 return -99;
             }
             return columnNum;

@@ -45,7 +45,9 @@ namespace Audle.Tests
         {
             // ProcessName is cut to 15 characters on Linux, so the name stays short.
             string uniqueName = "audle" + Environment.ProcessId;
-            string sleepCopyPath = Path.Combine(Directory.GetCurrentDirectory(), uniqueName);
+            // A folder that is not the current directory, so only the full path can find it.
+            string sleepCopyFolder = Directory.CreateTempSubdirectory("audleStart").FullName;
+            string sleepCopyPath = Path.Combine(sleepCopyFolder, uniqueName);
             File.Copy("/bin/sleep", sleepCopyPath, true);
             try
             {
@@ -82,7 +84,7 @@ namespace Audle.Tests
                 {
                     leftOver.Kill();
                 }
-                File.Delete(sleepCopyPath);
+                Directory.Delete(sleepCopyFolder, true);
             }
         }
     }

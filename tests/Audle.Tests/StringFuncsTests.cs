@@ -120,5 +120,12 @@ namespace Audle.Tests
             Assert.Equal(3, StringFuncs.GetNumMatchingStartLetters("AbCx", "aBcy", false));
             Assert.Equal(1, StringFuncs.GetNumMatchingStartLetters("AbCx", "ABCY", true));
         }
+
+        [Fact]
+        public void ColumnClickedOn_judgesTheClickedCharacter()
+        {
+            Assert.Equal(-99, StringFuncs.GetColumnNumClickedOnLine("ab,cd,ef", ',', 2));
+            Assert.Equal(1, StringFuncs.GetColumnNumClickedOnLine("ab,cd,ef", ',', 3));
+        }
     }
 }

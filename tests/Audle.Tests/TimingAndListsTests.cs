@@ -116,7 +116,7 @@ namespace Audle.Tests
             Assert.Equal(48, CCommon.GetFrequencyAndReset(ref counted, 250));
             Assert.Equal(0, counted);
             counted = 12;
-            Assert.Equal(36, CCommon.GetFrequencyAndReset(ref counted, 300));
+            Assert.Equal(40, CCommon.GetFrequencyAndReset(ref counted, 300));
         }
 
         [Fact]
