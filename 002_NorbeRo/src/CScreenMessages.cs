@@ -40,9 +40,9 @@ namespace NorbeRo
                     if (bTooOld == false)
                         newList.Add(m_screenMessageList[i]);
                 }
-                // Replaces the list object that is also being locked on; a thread already waiting
-                // on the old object can enter while another thread locks the new one.
-                m_screenMessageList = newList;
+                // Refills the same list object, since it is also the one being locked on.
+                m_screenMessageList.Clear();
+                m_screenMessageList.AddRange(newList);
             }
         }
 

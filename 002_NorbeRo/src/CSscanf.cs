@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace NorbeRo
@@ -18,7 +19,8 @@ namespace NorbeRo
             public string str = "";
 
             /// <summary>
-            /// Value blocks match any value; text blocks must be equal exactly.
+            /// A placeholder's value block matches any value, and a number in the format's text only
+            /// the same number; text blocks must be equal exactly.
             /// </summary>
             public static bool AreBlocksTheSame(STRINGBLOCK block1,
                                          STRINGBLOCK block2)
@@ -27,7 +29,7 @@ namespace NorbeRo
                     return false;
 
                 if (block1.m_bIsVALUEblock)
-                    return true;  // val blocks can only differ by the actual int val so that is ignored
+                    return block1.str.Length == 0 || block2.str.Length == 0 || string.Equals(block1.str, block2.str);  // a placeholder's val block holds no text, so any val matches it
 
                 if (block1.length != block2.length)
                     return false;
@@ -65,7 +67,8 @@ namespace NorbeRo
 
         /// <summary>
         /// Splits the format into alternating text and value blocks and returns the number of value
-        /// blocks. Two adjacent %d give two value blocks with no text between.
+        /// blocks. Two adjacent %d give two value blocks with no text between. Numbers in the text
+        /// are split off as the search string's are, holding their digits.
         /// </summary>
         protected static int ScanArgsStringForInts(ref string argsStr,
                                             ref List<STRINGBLOCK> argsStringStructure, bool bScanningDoubles)
@@ -92,7 +95,7 @@ namespace NorbeRo
                         strBlock.length = targetPos - pos;
                         strBlock.str = argsStr.Substring(pos, strBlock.length);
 
-                        argsStringStructure.Add(strBlock);
+                        ScanSearchStringForInts(ref strBlock.str, ref argsStringStructure, bScanningDoubles);
                     }
 
                     // val block
@@ -115,7 +118,7 @@ namespace NorbeRo
                         strBlock.length = argsStr.Length - pos;
                         strBlock.str = argsStr.Substring(pos, strBlock.length);
 
-                        argsStringStructure.Add(strBlock);
+                        ScanSearchStringForInts(ref strBlock.str, ref argsStringStructure, bScanningDoubles);
                     }
                 }
             }
@@ -163,7 +166,7 @@ namespace NorbeRo
         /// <summary>
         /// Splits the search string into alternating text and number runs. A '-' inside a run
         /// counts too, so "3-4" forms one run; its conversion throws, the catch ends the scan, and
-        /// blocks added before it stay.
+        /// the blocks are cleared so that nothing matches.
         /// </summary>
         protected static int ScanSearchStringForInts(ref string searchStr,
                                      ref List<STRINGBLOCK> searchStringStructure, bool bScanningDoubles)
@@ -198,7 +201,8 @@ namespace NorbeRo
                             {
                                 STRINGBLOCK valBlock = new STRINGBLOCK();
                                 valBlock.m_bIsVALUEblock = true;
-                                valBlock.val = System.Convert.ToDouble(numStr);
+                                valBlock.val = System.Convert.ToDouble(numStr, CultureInfo.InvariantCulture);
+                                valBlock.str = numStr;
                                 searchStringStructure.Add(valBlock);
                                 numFound++;
 
@@ -242,7 +246,8 @@ namespace NorbeRo
                         {
                             STRINGBLOCK valBlock = new STRINGBLOCK();
                             valBlock.m_bIsVALUEblock = true;
-                            valBlock.val = System.Convert.ToDouble(numStr);
+                            valBlock.val = System.Convert.ToDouble(numStr, CultureInfo.InvariantCulture);
+                            valBlock.str = numStr;
                             searchStringStructure.Add(valBlock);
 
                             numFound++;
@@ -253,6 +258,7 @@ namespace NorbeRo
             catch
             {
                 numFails++;
+                searchStringStructure.Clear();
             }
 
             return numFound;
@@ -291,9 +297,9 @@ namespace NorbeRo
             if (searchString.Length == 0 || formatString.Length == 0)
                 return 0;
 
-            // Quick reject: unless the format begins with a brace, the first characters must
-            // match. A format starting with %d is compared literally here.
-            if (formatString[0] != '{' &&
+            // Quick reject: unless the format begins with a brace or %d, the first characters
+            // must match.
+            if (formatString[0] != '{' && formatString[0] != '%' &&
                searchString[0] != formatString[0])
                 return 0;
 
@@ -329,7 +335,7 @@ namespace NorbeRo
                     return 0;
 
                 // save the result
-                if (searchStringStructure[ii].m_bIsVALUEblock)
+                if (formatStringStructure[ii].m_bIsVALUEblock && formatStringStructure[ii].str.Length == 0)
                 {
                     double d = searchStringStructure[ii].val;
                     doubleList.Add(d);

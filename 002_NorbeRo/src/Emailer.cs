@@ -29,7 +29,12 @@ namespace NorbeRo
             NetworkCredential basicCredential = new
                 NetworkCredential(fromEmailAndUsername, password);
             client.Credentials = basicCredential;
-            client.Send(msg);
+            // Both are disposed after the send, also when it throws, so the connection closes.
+            using (msg)
+            using (client)
+            {
+                client.Send(msg);
+            }
         }
     }
 }

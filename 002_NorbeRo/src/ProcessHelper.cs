@@ -201,17 +201,20 @@ namespace NorbeRo
             }
         }
 
-        public static void KillProcess(Process process)
+        //returns false if the kill failed
+        public static bool KillProcess(Process process)
         {
             try
             {
                 // Kill throws if the process has already exited or access is denied; every failure
-                // is logged as access denied and swallowed.
+                // is logged as access denied and reported as false.
                 process.Kill();
+                return true;
             }
             catch
             {
                 Trace.WriteLine("Killing process.  Access denied exception");
+                return false;
             }
         }
 
@@ -228,7 +231,7 @@ namespace NorbeRo
             // one instance.
             bool success = processList.FindProcessWithName(processName, ref currentRunPath, ref fileVersionStr, ref processPtr);
             if (success)
-                KillProcess(processPtr);
+                success = KillProcess(processPtr);
 
             return success;
         }
@@ -236,10 +239,11 @@ namespace NorbeRo
 
         public static void KillProcessViaItsMainWindow(string processName_includingEXE)
         {
-            // Throws IndexOutOfRangeException when no process has that name, because element 0 is
-            // read without a length check.
+            // Does nothing when no process has that name.
             string processNameNoExt = FileIO.GetFileName_withFileExtensionStrippedOff(processName_includingEXE); //Because Process.GetProcessesByName cannot include the extension
             Process[] procList = Process.GetProcessesByName(processNameNoExt);
+            if (procList.Length == 0)
+                return;
             Process firstInstance = procList[0];
 
             // CloseMainWindow only asks the main window to close, so the program may refuse or
@@ -255,8 +259,8 @@ namespace NorbeRo
         public static void KillAllProcessesWithMatchingName(string processName_withoutFileExtension)
         {
             bool bDone = false;
-            // The loop keeps killing until a fresh scan finds no process with the name. If a kill
-            // keeps failing, the same process is found again and the loop does not end.
+            // The loop keeps killing until a fresh scan finds no process with the name, or a kill
+            // fails, since that process would be found again on every scan.
             while (bDone == false)
             {
                 if (KillProcess(processName_withoutFileExtension) == false)//return true if deleted;
@@ -271,10 +275,15 @@ namespace NorbeRo
         public static void KillOtherAppInstances_withSameNameAsOurselves_onlyIfInDebugBuild()
         {
             // The current process's own name is used, so this process is itself one of the matches
-            // and can be killed.
-            string processName = Process.GetCurrentProcess().ProcessName;
+            // and is passed over.
+            Process currentProcess = Process.GetCurrentProcess();
+            string processName = currentProcess.ProcessName;
 
-            KillAllProcessesWithMatchingName(processName);
+            foreach (Process process in Process.GetProcessesByName(processName))
+            {
+                if (process.Id != currentProcess.Id)
+                    KillProcess(process);
+            }
         }
 
         /// <summary>

@@ -99,14 +99,16 @@ namespace NorbeRo
         }
 
         /// <summary>
-        /// The flag is read and cleared without the lock, so an update made between the two lines
-        /// can be lost.
+        /// The flag is read and cleared under the lock, so an update made meanwhile is not lost.
         /// </summary>
         public bool HaveMessagesChanged_andClearFlag()
         {
-            bool result = m_bHasBeenAnUpdate;
-            m_bHasBeenAnUpdate = false;
-            return result;
+            lock (m_screenMessages)
+            {
+                bool result = m_bHasBeenAnUpdate;
+                m_bHasBeenAnUpdate = false;
+                return result;
+            }
         }
 
         //This gets an output of messages, with timestamps;

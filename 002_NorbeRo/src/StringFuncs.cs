@@ -563,10 +563,9 @@ namespace NorbeRo
                 bSuccess_parsingNumber = C_CODE__GetIntFromPositiveString(str, ref val);
             }
 
-            if (int_IsNegative_withMinusSignInStr)
+            if (int_IsNegative_withMinusSignInStr && bSuccess_parsingNumber)
             {
-                // Negates even when parsing failed, so on failure val can come back as the
-                // negation of what the caller passed in.
+                // Negates only a parsed number, so on failure val keeps what the caller passed in.
                 val = -val;
             }
 

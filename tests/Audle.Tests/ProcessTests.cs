@@ -52,7 +52,8 @@ namespace Audle.Tests
             try
             {
                 Assert.False(ProcessHelper.IsProcessRunning(uniqueName));
-                Assert.Throws<IndexOutOfRangeException>(() => ProcessHelper.KillProcessViaItsMainWindow(uniqueName + ".exe"));
+                // Nothing to close is no error.
+                ProcessHelper.KillProcessViaItsMainWindow(uniqueName + ".exe");
 
                 Assert.True(ProcessHelper.StartProcess(sleepCopyPath, "30"));
 

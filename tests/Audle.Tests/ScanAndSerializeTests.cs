@@ -13,7 +13,9 @@ namespace Audle.Tests
 
         public ScanAndSerializeTests()
         {
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            // A comma-decimal culture, since scanned text writes its doubles with a dot whatever
+            // the machine's culture.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         }
 
         [Fact]
@@ -25,6 +27,11 @@ namespace Audle.Tests
 
             Assert.Equal(1, CSscanf.Scan("count 7", "count %d", ref intList));
             Assert.Equal(new List<int> { 7 }, intList);
+            Assert.Equal(1, CSscanf.Scan("7 apples", "%d apples", ref intList));
+            Assert.Equal(new List<int> { 7 }, intList);
+            // A number in the format's own text is matched, not returned.
+            Assert.Equal(1, CSscanf.Scan("CH1 level 5", "CH1 level {0}", ref intList));
+            Assert.Equal(new List<int> { 5 }, intList);
 
             string searchString = "x=1.5,y=-2.25";
             List<double> doubleList = new List<double>();
@@ -40,6 +47,9 @@ namespace Audle.Tests
             Assert.Equal(0, CSscanf.Scan("T=12", "P={0}", ref intList));
             Assert.Empty(intList);
             Assert.Equal(0, CSscanf.Scan("T=12 extra 5", "T={0}", ref intList));
+            Assert.Equal(0, CSscanf.Scan("CH2 level 5", "CH1 level {0}", ref intList));
+            // "3-4" is no number, and the blocks before it alone don't make a match.
+            Assert.Equal(0, CSscanf.Scan("a 1 b 3-4", "a {0} b ", ref intList));
             Assert.Equal(0, CSscanf.Scan("", "T={0}", ref intList));
         }
 
