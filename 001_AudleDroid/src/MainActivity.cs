@@ -20,6 +20,9 @@ namespace Audle.Droid
     {
         public static Context m_theAppContext;
 
+        private Java.Util.Timer m_guiTimer;
+        private AndroidAudioPlayer m_audioPlayer;
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -36,12 +39,13 @@ namespace Audle.Droid
             // alive; PlaySample reads it.
             m_theAppContext = Android.App.Application.Context;//this is to create a AudioPlayer
 
-            Java.Util.Timer timer = new Java.Util.Timer();
+            m_guiTimer = new Java.Util.Timer();
             // First run immediately, then every 100 ms, on the timer's own thread rather than the
-            // UI thread.
-            timer.Schedule(new GuiTimer(timer), 0, 100);
+            // UI thread, until OnDestroy cancels it.
+            m_guiTimer.Schedule(new GuiTimer(m_guiTimer), 0, 100);
 
-            SoundWordle.MainPage.m_pMainAppInst.m_audioPlayer = new AndroidAudioPlayer();
+            m_audioPlayer = new AndroidAudioPlayer();
+            SoundWordle.MainPage.m_pMainAppInst.m_audioPlayer = m_audioPlayer;
 
             try
             {
@@ -53,6 +57,15 @@ namespace Audle.Droid
             }
 
         }//END: OnCreate()
+
+        protected override void OnDestroy()
+        {
+            // A new creation starts its own timer and player, so this activity's are ended here.
+            m_guiTimer.Cancel();
+            m_audioPlayer.Release();
+
+            base.OnDestroy();
+        }
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
         {
@@ -126,7 +139,15 @@ namespace Audle.Droid
             }
             catch (System.Exception ex)
             {
+                // Back to idle, so that the next play sets the source and prepares again.
+                m_mediaPlayer.Reset();
+                m_bPreparedOnceAlready = false;
             }
+        }
+
+        public void Release()
+        {
+            m_mediaPlayer.Release();
         }
 
     }//END: AndroidAudioPlayer

@@ -26,6 +26,9 @@ namespace Android.App
         protected virtual void OnCreate(Bundle savedInstanceState)
         { }
 
+        protected virtual void OnDestroy()
+        { }
+
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
         { }
 
@@ -139,9 +142,27 @@ namespace Android.Media
         public void SetAudioStreamType(Stream streamType)
         { }
 
+        /// <summary>
+        /// As on a phone, a source is set on an idle player only, until Reset makes it idle again.
+        /// </summary>
         public void SetDataSource(Context context, Net.Uri uri)
         {
+            if (m_dataSource != null)
+            {
+                throw new InvalidOperationException("SetDataSource called in a state other than idle");
+            }
             m_dataSource = uri;
+        }
+
+        public void Reset()
+        {
+            m_dataSource = null;
+            m_clipBytes = null;
+        }
+
+        public void Release()
+        {
+            Reset();
         }
 
         /// <summary>
@@ -187,6 +208,11 @@ namespace Java.Util
         public void Schedule(TimerTask task, long delay, long period)
         {
             m_threadingTimer = new System.Threading.Timer(state => task.Run(), null, delay, period);
+        }
+
+        public void Cancel()
+        {
+            m_threadingTimer.Dispose();
         }
     }
 }

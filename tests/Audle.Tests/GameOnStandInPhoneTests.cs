@@ -160,6 +160,31 @@ namespace Audle.Tests
         }
 
         [Fact]
+        public void Play_afterTheClipFailedToLoad_triesAgainOnTheNextTap()
+        {
+            TextWriter consoleOut = Console.Out;
+            StringWriter playerOutput = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(playerOutput));
+            try
+            {
+                LaunchWithWords("cat dogs");
+                string clipPath = Path.Combine(m_soundServerFolder, "2022_05_11", "clip.wav");
+                File.Move(clipPath, clipPath + ".away");
+
+                Do("tap buttonPlaySound");
+                PumpUntil(() => GetView<Button>("buttonPlaySound").TextColor == Color.White);
+                File.Move(clipPath + ".away", clipPath);
+                Do("tap buttonPlaySound");
+
+                PumpUntil(() => playerOutput.ToString().Contains("/2022_05_11/clip.wav, 1234 bytes"));
+            }
+            finally
+            {
+                Console.SetOut(consoleOut);
+            }
+        }
+
+        [Fact]
         public void TileTap_focusesTheEntry_andTypingFillsTheCurrentRow()
         {
             LaunchWithWords("hello world");
