@@ -138,20 +138,18 @@ namespace Audle.Tests
             Assert.False(GetView<Button>("buttonGO").IsEnabled);
         }
 
-        [Fact]
-        public void Play_preparesAndStartsTheClip()
+        /// <summary>
+        /// Runs play with the console, where the stand-in player says what it plays, captured into
+        /// playerOutput.
+        /// </summary>
+        void WithPlayerOutput(Action<StringWriter> play)
         {
             TextWriter consoleOut = Console.Out;
             StringWriter playerOutput = new StringWriter();
             Console.SetOut(TextWriter.Synchronized(playerOutput));
             try
             {
-                LaunchWithWords("cat dogs");
-
-                Do("tap buttonPlaySound");
-
-                PumpUntil(() => playerOutput.ToString().Contains("/2022_05_11/clip.wav, 1234 bytes"));
-                Assert.Equal(Color.White, GetView<Button>("buttonPlaySound").TextColor);
+                play(playerOutput);
             }
             finally
             {
@@ -160,12 +158,23 @@ namespace Audle.Tests
         }
 
         [Fact]
+        public void Play_preparesAndStartsTheClip()
+        {
+            WithPlayerOutput(playerOutput =>
+            {
+                LaunchWithWords("cat dogs");
+
+                Do("tap buttonPlaySound");
+
+                PumpUntil(() => playerOutput.ToString().Contains("/2022_05_11/clip.wav, 1234 bytes"));
+                Assert.Equal(Color.White, GetView<Button>("buttonPlaySound").TextColor);
+            });
+        }
+
+        [Fact]
         public void Play_afterTheClipFailedToLoad_triesAgainOnTheNextTap()
         {
-            TextWriter consoleOut = Console.Out;
-            StringWriter playerOutput = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(playerOutput));
-            try
+            WithPlayerOutput(playerOutput =>
             {
                 LaunchWithWords("cat dogs");
                 string clipPath = Path.Combine(m_soundServerFolder, "2022_05_11", "clip.wav");
@@ -177,11 +186,7 @@ namespace Audle.Tests
                 Do("tap buttonPlaySound");
 
                 PumpUntil(() => playerOutput.ToString().Contains("/2022_05_11/clip.wav, 1234 bytes"));
-            }
-            finally
-            {
-                Console.SetOut(consoleOut);
-            }
+            });
         }
 
         [Fact]
