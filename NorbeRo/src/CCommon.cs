@@ -6,10 +6,6 @@ using System.Text;
 
 namespace NorbeRo
 {
-    /// <summary>
-    /// Set once when the class's static fields are initialized; GetFastRandom_withAnewRandomSeed
-    /// measures its seed from this moment.
-    /// </summary>
     public static class CCommon
 
     {
@@ -18,6 +14,10 @@ namespace NorbeRo
 
         #region DateTime
 
+        /// <summary>
+        /// Set once when the class's static fields are initialized; GetFastRandom_withAnewRandomSeed
+        /// measures its seed from this moment.
+        /// </summary>
         public static DateTime m_startupTime = DateTime.Now;
 
         #endregion DateTime

@@ -85,7 +85,7 @@ namespace NorbeRo
                         }
                         else//has match failed for neXt char?
                         {
-                            bool bFoundNeXtBracket = false;
+                            bool bFoundNextTag = false;
                             int newIndex = -99;
                             for (int j = 0; j < 3; j++)
                             {
@@ -100,12 +100,12 @@ namespace NorbeRo
                                     if (String.Compare(s_dataStr, s_endDataStr) == 0)
                                     {
                                         //another tag matches, so continue reading that one;
-                                        bFoundNeXtBracket = true;
+                                        bFoundNextTag = true;
                                         newIndex = j;
                                     }
                                 }
                             }
-                            if (bFoundNeXtBracket == true)
+                            if (bFoundNextTag == true)
                             {
                                 matchedIndex = newIndex;
                                 matchLength++;
@@ -163,8 +163,7 @@ namespace NorbeRo
             if (string.Equals(proc1.path, proc2.path) == false)
                 return false;
 
-            TimeSpan timeSpan = new TimeSpan();
-            timeSpan = proc2.creationDateTime - proc1.creationDateTime;
+            TimeSpan timeSpan = proc2.creationDateTime - proc1.creationDateTime;
             // The whole difference is tested, to the millisecond that the process file keeps.
             if ((long)timeSpan.TotalMilliseconds != 0)
                 return false;
@@ -365,14 +364,11 @@ namespace NorbeRo
             // Strips the extension so "app.exe" compares equal to the ProcessName "app".
             string processFilenameStr_noExt = FileIO.GetFileName_withFileExtensionStrippedOff(processFilenameStr);
 
-            List<string> extensionList = new List<string>();
-
             for (int i = 0; i < m_processList.Count; ++i)
             {
                 if (m_processList[i].name == processFilenameStr_noExt)
                 {
                     processPtrList.Add(m_processList[i]);
-                    extensionList.Add(processFilenameStr_noExt);
                 }
             }
         }

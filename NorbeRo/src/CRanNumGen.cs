@@ -25,7 +25,7 @@ namespace NorbeRo
             m_seed = val;
 
             // if the seed val contains 1's or 2's then we need to adjust our modulus to compensate
-            if (DoesNumContainChars(m_seed))
+            if (DoesNumContainOnesOrTwos(m_seed))
                 m_modulus = 103;
 
             m_internal += m_seed;
@@ -59,7 +59,7 @@ namespace NorbeRo
             return m_internal % (max);
         }
 
-        bool DoesNumContainChars(int val)
+        bool DoesNumContainOnesOrTwos(int val)
         {
             string chars = val.ToString();
             bool bFound = false;

@@ -314,10 +314,10 @@ namespace NorbeRo
         //Used to convert from "CRect" -type class to here;
         public DRect(CRect crect)
         {
-            left = (double)crect.left;
-            right = (double)crect.right;
-            top = (double)crect.top;
-            bottom = (double)crect.bottom;
+            left = crect.left;
+            right = crect.right;
+            top = crect.top;
+            bottom = crect.bottom;
         }
 
         public double Width()
@@ -357,10 +357,10 @@ namespace NorbeRo
 
         public void CopyFromCRect(CRect srcRect)
         {
-            left = (double)srcRect.left;
-            top = (double)srcRect.top;
-            right = (double)srcRect.right;
-            bottom = (double)srcRect.bottom;
+            left = srcRect.left;
+            top = srcRect.top;
+            right = srcRect.right;
+            bottom = srcRect.bottom;
         }
 
         public void LimitRect(DRect maxRect)
@@ -420,10 +420,10 @@ namespace NorbeRo
         //Used to convert from "CRect" -type class to here;
         public FRect(CRect crect)
         {
-            left = (float)crect.left;
-            right = (float)crect.right;
-            top = (float)crect.top;
-            bottom = (float)crect.bottom;
+            left = crect.left;
+            right = crect.right;
+            top = crect.top;
+            bottom = crect.bottom;
         }
 
         public float Width()
@@ -438,10 +438,10 @@ namespace NorbeRo
 
         public void CopyFromCRect(CRect srcRect)
         {
-            left = (float)srcRect.left;
-            top = (float)srcRect.top;
-            right = (float)srcRect.right;
-            bottom = (float)srcRect.bottom;
+            left = srcRect.left;
+            top = srcRect.top;
+            right = srcRect.right;
+            bottom = srcRect.bottom;
         }
 
         /// <summary>

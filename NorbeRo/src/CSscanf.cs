@@ -171,12 +171,11 @@ namespace NorbeRo
         protected static int ScanSearchStringForInts(ref string searchStr,
                                      ref List<STRINGBLOCK> searchStringStructure, bool bScanningDoubles)
         {
-            int numFails = 1;
             int numFound = 0;
 
             try
             {
-                int lastyPos = 0;
+                int lastPos = 0;
 
                 string numStr = "";
 
@@ -206,7 +205,7 @@ namespace NorbeRo
                                 searchStringStructure.Add(valBlock);
                                 numFound++;
 
-                                lastyPos = ii;
+                                lastPos = ii;
                                 lookingFor = 1;
                             }
                         }
@@ -215,16 +214,16 @@ namespace NorbeRo
                             if (IsNum(ref searchStr, ii, bScanningDoubles))
                             {
                                 // write outstanding block
-                                if (ii - lastyPos > 0)
+                                if (ii - lastPos > 0)
                                 {
                                     STRINGBLOCK strBlock = new STRINGBLOCK();
                                     strBlock.m_bIsVALUEblock = false;
-                                    strBlock.length = ii - lastyPos;
-                                    strBlock.str = searchStr.Substring(lastyPos, strBlock.length);
+                                    strBlock.length = ii - lastPos;
+                                    strBlock.str = searchStr.Substring(lastPos, strBlock.length);
                                     searchStringStructure.Add(strBlock);
                                 }
 
-                                lastyPos = ii;
+                                lastPos = ii;
                                 lookingFor = 0;
                                 numStr = searchStr[ii] + "";
                             }
@@ -232,14 +231,14 @@ namespace NorbeRo
                     }
 
                     // write outstanding block
-                    if (lastyPos < searchStr.Length)
+                    if (lastPos < searchStr.Length)
                     {
                         if (lookingFor == 1)
                         {
                             STRINGBLOCK strBlock = new STRINGBLOCK();
                             strBlock.m_bIsVALUEblock = false;
-                            strBlock.length = searchStr.Length - lastyPos;
-                            strBlock.str = searchStr.Substring(lastyPos, strBlock.length);
+                            strBlock.length = searchStr.Length - lastPos;
+                            strBlock.str = searchStr.Substring(lastPos, strBlock.length);
                             searchStringStructure.Add(strBlock);
                         }
                         else
@@ -257,7 +256,6 @@ namespace NorbeRo
             }
             catch
             {
-                numFails++;
                 searchStringStructure.Clear();
             }
 

@@ -49,7 +49,6 @@ namespace NorbeRo
             lock (srcList)
             {
                 List<CTimeRange> ranges = new List<CTimeRange>();
-                ranges.Clear();
 
                 for (int zz = 0; zz < srcList.Count; zz++)
                 {

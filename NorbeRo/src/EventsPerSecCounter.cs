@@ -4,7 +4,7 @@ namespace NorbeRo
 {
     public class EventsPerSecCounter
     {
-        private int m_messagesSendSinceLastCheck = 0;
+        private int m_eventsSinceLastCheck = 0;
         /// <summary>
         /// Starts at tick 0, so the first event always triggers an update over centuries of elapsed
         /// time, giving a rate near 0.
@@ -25,22 +25,22 @@ namespace NorbeRo
         /// </summary>
         public void IncEventCounter_andUpdateEventsPerSec()
         {
-            m_messagesSendSinceLastCheck++;
+            m_eventsSinceLastCheck++;
 
             TimeSpan timeSinceLastUpdate = DateTime.Now - m_timeOfLastUpdate;
 
             if (timeSinceLastUpdate > m_timeBetweenUpdates)
             {
-                double numSecs = (double)timeSinceLastUpdate.TotalMilliseconds / 1000.0;
+                double numSecs = timeSinceLastUpdate.TotalMilliseconds / 1000.0;
                 // Counts every event since the last update, this one included. The rolling average
                 // weights each new rate by 1/10: from 0 at a steady 50/s it reads 5, then 9.5.
-                m_eventsPerSec = m_messagesSendSinceLastCheck / numSecs;
+                m_eventsPerSec = m_eventsSinceLastCheck / numSecs;
 
                 // rolling average
                 m_rollAverageEventsPerSec = (m_rollAverageEventsPerSec * 9 + m_eventsPerSec) / 10;
 
                 m_timeOfLastUpdate = DateTime.Now;
-                m_messagesSendSinceLastCheck = 0;
+                m_eventsSinceLastCheck = 0;
             }
         }
 

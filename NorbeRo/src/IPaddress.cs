@@ -77,9 +77,9 @@ namespace NorbeRo
     public System.Net.IPAddress GetAsIPAddress()
     {
       // Parse throws if any octet is still -99 or outside 0..255.
-      System.Net.IPAddress naff1 = System.Net.IPAddress.Parse(String.Format("{0}.{1}.{2}.{3}", m_A, m_B, m_C, m_D));
-      System.Net.IPAddress naff2 = new System.Net.IPAddress(naff1.GetAddressBytes());
-      return naff2;
+      System.Net.IPAddress parsedAddress = System.Net.IPAddress.Parse(String.Format("{0}.{1}.{2}.{3}", m_A, m_B, m_C, m_D));
+      System.Net.IPAddress addressCopy = new System.Net.IPAddress(parsedAddress.GetAddressBytes());
+      return addressCopy;
     }
 
     public static string GetIPandPortAsString(IPADDRESS ipAddress, int port)

@@ -30,7 +30,6 @@ namespace NorbeRo
       // The cast throws unless the endpoint is an IPEndPoint.
       System.Net.IPEndPoint ipEndPoint = (System.Net.IPEndPoint)endPoint;
 
-      System.Net.IPAddress IPaddress = ipEndPoint.Address;
       IPADDRESS fromIP = new IPADDRESS(ipEndPoint.Address.ToString());
       int fromPort = ipEndPoint.Port;
 
@@ -75,7 +74,7 @@ namespace NorbeRo
     public bool IsThisALocalEP()
     {
       // Only 192.168.x.x and 10.x.x.x count as local; 172.16-31.x.x and loopback are treated as
-      // public, and so is a null address check would throw.
+      // public; with a null address this throws.
       if ((m_IPaddress.m_A == 192) && (m_IPaddress.m_B == 168))
         return true;
       if (m_IPaddress.m_A == 10) // 10.x.x.x

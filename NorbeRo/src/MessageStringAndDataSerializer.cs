@@ -89,7 +89,7 @@ namespace NorbeRo
         // Sums in long so two large lengths cannot overflow past the check; bytes beyond the
         // declared lengths are ignored.
         if ((len_header < 0) || (len_data < 0) ||
-            (12L + (long)len_header + (long)len_data > srcAllBytesArray.Length))
+            (12L + len_header + len_data > srcAllBytesArray.Length))
         {
           pNetMessagingLogger.WriteLog(TextColour.red, "header and data lengths do not fit received UDP message");
           return false;

@@ -25,9 +25,7 @@ namespace NorbeRo
             // it leaves them untouched.
             string fileNameNoPath = "notset";
             string filePathNoFileNameStr = "notset";
-            // The path goes in the first ref slot and the file name in the second; the other
-            // callers here pass them in different orders, so check each call against the helper
-            // before reusing a variable.
+            // The path goes in the first ref slot and the file name in the second.
             FileIO.GetSeperateFileAndPathFromFullPath(processFullPath, ref filePathNoFileNameStr, ref fileNameNoPath);
 
             Process process = new Process();
@@ -81,17 +79,15 @@ namespace NorbeRo
 
             string processFilenameStr = "";
             string filePathWithoutFileName = "";
-            // The ref arguments here are in the opposite order to StartProcess, so what the
-            // variable names say they hold depends on the helper's parameter order.
-            FileIO.GetSeperateFileAndPathFromFullPath(processFullPath, ref processFilenameStr, ref filePathWithoutFileName);
+            FileIO.GetSeperateFileAndPathFromFullPath(processFullPath, ref filePathWithoutFileName, ref processFilenameStr);
 
-            //You would think that we could search for the processFilenameStr, but that doesn't (for some odd reason) find the process (e.g. CKCL_disa.exe).
+            //You would think that we could search for the processFullPath, but that doesn't (for some odd reason) find the process (e.g. CKCL_disa.exe).
             //So the best thing is just to check that a process of the same filename (eg. CKCL_disa.exe) (not filePath) is running.
 
             Process processPtr = null;
             // Returns true if a match is already running, which does not bring that instance to
             // the front; otherwise it returns the result of starting a new one.
-            return GetProcess_andStartNewInstIfNecessary(processList, processFullPath, filePathWithoutFileName, ref processPtr);
+            return GetProcess_andStartNewInstIfNecessary(processList, processFullPath, processFilenameStr, ref processPtr);
         }
 
         public static bool IsProcessRunning(string exeFileName)
@@ -131,13 +127,11 @@ namespace NorbeRo
         //returns true if process is currently running
         public static bool IsProcessCurrentlyRunning(string processFullPath)
         {
-            string aStr = "";
             string filePathWithoutFileName = "";
-            // The second ref output is what gets passed to IsProcessRunning, so the result depends
-            // on which part of the path the helper puts there.
-            FileIO.GetSeperateFileAndPathFromFullPath(processFullPath, ref aStr, ref filePathWithoutFileName);
+            string fileNameNoPath = "";
+            FileIO.GetSeperateFileAndPathFromFullPath(processFullPath, ref filePathWithoutFileName, ref fileNameNoPath);
 
-            return IsProcessRunning(filePathWithoutFileName);
+            return IsProcessRunning(fileNameNoPath);
         }
 
 
@@ -150,13 +144,13 @@ namespace NorbeRo
             var handle = IntPtr.Zero;
 
             Process[] allProcesses = Process.GetProcesses();
-            foreach( Process f in allProcesses )
+            foreach( Process process in allProcesses )
             {
                 // String.Contains is case-sensitive and an empty wName matches every title,
                 // including processes that have no window.
-                if ( f.MainWindowTitle.Contains(wName) )
+                if ( process.MainWindowTitle.Contains(wName) )
                 {
-                    handle = f.MainWindowHandle;
+                    handle = process.MainWindowHandle;
                 }
             }
 
@@ -192,7 +186,7 @@ namespace NorbeRo
 
             try
             {
-                Process p = Process.Start(pfi);
+                Process.Start(pfi);
                 return true;
             }
             catch
@@ -308,7 +302,6 @@ namespace NorbeRo
 
             string processFilenameStr = "notset";
             string filePathWithoutFileName = "notset";
-            // The ref arguments here are in the same order as in StartProcess.
             FileIO.GetSeperateFileAndPathFromFullPath(processFullPathToStartUp, ref filePathWithoutFileName, ref processFilenameStr);
 
 

@@ -68,8 +68,8 @@ namespace NorbeRo
                 for (int i = 0; i < newMessages.Count; ++i)
                 {
                     var mess = newMessages[i];
-                    SCREEN_MESSAGE scree = new SCREEN_MESSAGE(mess);
-                    m_screenMessages.Add(scree);
+                    SCREEN_MESSAGE newMess = new SCREEN_MESSAGE(mess);
+                    m_screenMessages.Add(newMess);
                 }
                 LimitListSize();//so not too many growing unbounded;
                 m_bHasBeenAnUpdate = true;

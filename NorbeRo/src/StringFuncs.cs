@@ -1190,11 +1190,10 @@ namespace NorbeRo
 
         public static bool DoStringsHaveSameStartText_beforeAnyNumber(string str1, string str2)
         {
-            // The names are swapped, but equality does not depend on order.
-            string str2StartOfStr = StringFuncs.GetStartOfString_beforeAnyNumericChar(str1);
-            string str1StartOfStr = StringFuncs.GetStartOfString_beforeAnyNumericChar(str2);
+            string str1StartOfStr = StringFuncs.GetStartOfString_beforeAnyNumericChar(str1);
+            string str2StartOfStr = StringFuncs.GetStartOfString_beforeAnyNumericChar(str2);
             
-            return (str2StartOfStr == str1StartOfStr);               
+            return (str1StartOfStr == str2StartOfStr);               
         }
 
         public static int GetResultOfNumberStringComparison(string numStr1, string numStr2, 
