@@ -47,15 +47,6 @@ namespace Audle.Droid
             m_audioPlayer = new AndroidAudioPlayer();
             SoundWordle.MainPage.m_pMainAppInst.m_audioPlayer = m_audioPlayer;
 
-            try
-            {
-                int i = 1 / 1;
-            }
-            catch (System.Exception e)
-            {
-                int i = 1 / 1;
-            }
-
         }//END: OnCreate()
 
         protected override void OnDestroy()
@@ -155,16 +146,15 @@ namespace Audle.Droid
     class GuiTimer : Java.Util.TimerTask
     {
 
-        private Java.Util.Timer mTimer;
+        private Java.Util.Timer m_timer;
 
         public GuiTimer(Java.Util.Timer timer)
         {
-            this.mTimer = timer;
+            this.m_timer = timer;
         }
 
         public override void Run()
         {
-            int z = 1;
         }
 
     }//END: GuiTimer : Java.Util.TimerTask

@@ -41,7 +41,7 @@ namespace SoundWordle
         /// </summary>
         private int m_numResultTextFlashesRemaining = 0;
 
-        private bool m_resuiltText_flashAlternator = true;
+        private bool m_resultText_flashAlternator = true;
 
 
         string m_textToFlash = "";
@@ -98,7 +98,7 @@ namespace SoundWordle
         /// <summary>
         /// Only read while m_bShouldShowFinal_comeBackTomorrowText is true.
         /// </summary>
-        DateTime m_bTimeWhenShouldShow_comeBackTomorrowText = new DateTime(0);
+        DateTime m_timeWhenShouldShow_comeBackTomorrowText = new DateTime(0);
 
         //===============
 
@@ -136,8 +136,8 @@ namespace SoundWordle
         private void CreateWordGrid()
         {
 
-            int length_of_wordOne = m_wordLogic.m_soundFXwords[0].Length;
-            int length_of_wordTwo = m_wordLogic.m_soundFXwords[1].Length;
+            int length_of_wordOne = m_wordLogic.m_soundFXwords[WordLogic.FIRST_WORD].Length;
+            int length_of_wordTwo = m_wordLogic.m_soundFXwords[WordLogic.SECOND_WORD].Length;
 
 
             m_wordOneButtonLettersForRow = new List<List<Button>>();
@@ -259,14 +259,7 @@ namespace SoundWordle
 
             if (!bEnteredWordsAreTheRightLength)
             {
-                int lengthOne = m_wordLogic.m_soundFXwords[0].Length;
-                int lengthTwo = m_wordLogic.m_soundFXwords[1].Length;
-
-                string resultText = "Not enough letters!";
-                
-                
-
-                SetNewFlashingText(resultText);
+                SetNewFlashingText("Not enough letters!");
 
                 return;
             }
@@ -281,7 +274,7 @@ namespace SoundWordle
 
             
             // Reveal always starts from the first letter of word one in the current attempt's row.
-            m_revealAnswerSwipe_currWordIndex = 0;
+            m_revealAnswerSwipe_currWordIndex = WordLogic.FIRST_WORD;
             m_revealAnswerSwipe_currLetterIndex = 0;
 
              // Copied into fields because the reveal runs across many later timer ticks.
@@ -321,7 +314,7 @@ namespace SoundWordle
 
                 // Leaves the win message showing for 3 seconds before the closing message replaces
                 // it.
-                m_bTimeWhenShouldShow_comeBackTomorrowText = DateTime.Now + new TimeSpan(0, 0, 3);
+                m_timeWhenShouldShow_comeBackTomorrowText = DateTime.Now + new TimeSpan(0, 0, 3);
                 m_bShouldShowFinal_comeBackTomorrowText = true;
 
                 return;
@@ -386,15 +379,15 @@ namespace SoundWordle
 
             m_revealAnswerSwipe_currLetterIndex++;
 
-            if (m_revealAnswerSwipe_currWordIndex == 0)
+            if (m_revealAnswerSwipe_currWordIndex == WordLogic.FIRST_WORD)
             {
                 if (m_revealAnswerSwipe_currLetterIndex >= m_firstEnteredWord.Length)
                 {
-                    m_revealAnswerSwipe_currWordIndex = 1;
+                    m_revealAnswerSwipe_currWordIndex = WordLogic.SECOND_WORD;
                     m_revealAnswerSwipe_currLetterIndex = 0;
                 }
             }
-            else if(m_revealAnswerSwipe_currWordIndex == 1)
+            else if(m_revealAnswerSwipe_currWordIndex == WordLogic.SECOND_WORD)
             {
 
                 if (m_revealAnswerSwipe_currLetterIndex >= m_secondEnteredWord.Length)
@@ -426,7 +419,7 @@ namespace SoundWordle
         {
             m_textToFlash = mess;
 
-            m_resuiltText_flashAlternator = false;
+            m_resultText_flashAlternator = false;
             // Setting the alternator false means the first frame drawn is black and the next is
             // red.
             m_numResultTextFlashesRemaining = 30;
@@ -442,7 +435,7 @@ namespace SoundWordle
             if (m_numResultTextFlashesRemaining > 0)
             {
                 theResultText.Text = m_textToFlash;
-                if(m_resuiltText_flashAlternator == true)
+                if(m_resultText_flashAlternator == true)
                 {
                     theResultText.TextColor = Color.Red;
                 }
@@ -451,7 +444,7 @@ namespace SoundWordle
                     theResultText.TextColor = Color.Black;
                 }
 
-                m_resuiltText_flashAlternator = !m_resuiltText_flashAlternator;
+                m_resultText_flashAlternator = !m_resultText_flashAlternator;
 
                 m_numResultTextFlashesRemaining--;
 

@@ -153,7 +153,7 @@ namespace SoundWordle
         void OnAnswerEntryBox_textChanged(System.Object sender, System.EventArgs e)
         {
             // detect a single space being entered, and if not a 'word seperation' character, change it to space + that character
-            if (answerEntryBox.Text.Length == m_wordLogic.m_soundFXwords[0].Length + 1)
+            if (answerEntryBox.Text.Length == m_wordLogic.m_soundFXwords[WordLogic.FIRST_WORD].Length + 1)
             {
                 // Once the text is one character longer than word one, that extra character gets a
                 // space inserted before it. For example, with a 5-letter first word, "hellow"
@@ -175,9 +175,9 @@ namespace SoundWordle
             {
                 // Cuts word two to its answer length and rebuilds the text with a single space
                 // between the words.
-                if (wordTwoRead.Length > m_wordLogic.m_soundFXwords[1].Length)
+                if (wordTwoRead.Length > m_wordLogic.m_soundFXwords[WordLogic.SECOND_WORD].Length)
                 {
-                    wordTwoRead = wordTwoRead.Substring(0, m_wordLogic.m_soundFXwords[1].Length);
+                    wordTwoRead = wordTwoRead.Substring(0, m_wordLogic.m_soundFXwords[WordLogic.SECOND_WORD].Length);
                     answerEntryBox.Text = wordOneRead + " " + wordTwoRead;
                 }
             }
@@ -221,7 +221,7 @@ namespace SoundWordle
 
 
             // word one
-            int numChars = Math.Min(answerEntryBox.Text.Length, m_wordLogic.m_soundFXwords[0].Length);
+            int numChars = Math.Min(answerEntryBox.Text.Length, m_wordLogic.m_soundFXwords[WordLogic.FIRST_WORD].Length);
             for (int i = 0; i < numChars; i++)
             {
                 char theChar = answerEntryBox.Text[i];
@@ -239,7 +239,7 @@ namespace SoundWordle
                     return;
                 }
 
-                numChars = Math.Min(wordTwoRead.Length, m_wordLogic.m_soundFXwords[1].Length);
+                numChars = Math.Min(wordTwoRead.Length, m_wordLogic.m_soundFXwords[WordLogic.SECOND_WORD].Length);
                 for (int i = 0; i < numChars; i++)
                 {
                     char theChar = wordTwoRead[i];

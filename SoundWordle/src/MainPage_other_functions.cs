@@ -41,8 +41,8 @@ namespace SoundWordle
                     
                     // Stored before CreateWordGrid is posted, because the grid sizes its rows from
                     // these words.
-                    m_wordLogic.m_soundFXwords[0] = wordOne;
-                    m_wordLogic.m_soundFXwords[1] = wordTwo;
+                    m_wordLogic.m_soundFXwords[WordLogic.FIRST_WORD] = wordOne;
+                    m_wordLogic.m_soundFXwords[WordLogic.SECOND_WORD] = wordTwo;
 
 
                     try
@@ -124,9 +124,9 @@ namespace SoundWordle
                    
                 }
 
-                catch(Exception ecxc)
+                catch(Exception exc)
                 {   
-                    updateResultTextBox_inUIthread("sample error 2: " + ecxc.ToString());
+                    updateResultTextBox_inUIthread("sample error 2: " + exc.ToString());
                 }
 
 
@@ -139,7 +139,7 @@ namespace SoundWordle
 
             if(m_bShouldShowFinal_comeBackTomorrowText)
             {
-                if(DateTime.Now >= m_bTimeWhenShouldShow_comeBackTomorrowText)
+                if(DateTime.Now >= m_timeWhenShouldShow_comeBackTomorrowText)
                 {
                     updateResultTextBox_inUIthread("There'll be another puzzle tomorrow!");
 

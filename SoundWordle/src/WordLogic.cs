@@ -31,11 +31,6 @@ namespace SoundWordle
         // see if entry looks good
         public bool DoesEntryContainTwoValidWords(string allWordsEntered, out string firstWord, out string secondWord)
         {
-            firstWord = "";
-            secondWord = "";
-
-            // The helper overwrites both out values, so the empty defaults above only satisfy the
-            // compiler's definite-assignment rule.
             if (NorbeRo.StringFuncs.DoesStringContainExactlyTwoSeperatedWords(allWordsEntered, out firstWord, out secondWord))
                 return true;
 
@@ -46,8 +41,8 @@ namespace SoundWordle
         {
             // Lengths come from the current answers, so they change whenever m_soundFXwords is
             // replaced.
-            if (firstWord.Length != m_soundFXwords[0].Length ||
-                secondWord.Length != m_soundFXwords[1].Length)
+            if (firstWord.Length != m_soundFXwords[FIRST_WORD].Length ||
+                secondWord.Length != m_soundFXwords[SECOND_WORD].Length)
                 return false;
 
             return true;
@@ -57,18 +52,18 @@ namespace SoundWordle
         {
             // Comparison is ordinal and case-sensitive, so guesses must already match the answers'
             // case.
-            return (firstWord == m_soundFXwords[0] && secondWord == m_soundFXwords[1]);
+            return (firstWord == m_soundFXwords[FIRST_WORD] && secondWord == m_soundFXwords[SECOND_WORD]);
         }
 
 
         /// <summary>
         /// //////////////     buttons  ////////////////////
         /// </summary>
-        public void SetButtonColoursAndLettersBasedAnGivenAnswer(string firstEnteredWord, string secondEnteredWord,
+        public void SetButtonColoursAndLettersBasedOnGivenAnswer(string firstEnteredWord, string secondEnteredWord,
                                                         List<Button> wordOneButtonLetters, List<Button> wordTwoButtonLetters)
         {
-            SetWordButtonColoursAndLetters_basedOnGivenAnswer(firstEnteredWord, m_soundFXwords[0], wordOneButtonLetters);
-            SetWordButtonColoursAndLetters_basedOnGivenAnswer(secondEnteredWord, m_soundFXwords[1], wordTwoButtonLetters);
+            SetWordButtonColoursAndLetters_basedOnGivenAnswer(firstEnteredWord, m_soundFXwords[FIRST_WORD], wordOneButtonLetters);
+            SetWordButtonColoursAndLetters_basedOnGivenAnswer(secondEnteredWord, m_soundFXwords[SECOND_WORD], wordTwoButtonLetters);
         }
 
 

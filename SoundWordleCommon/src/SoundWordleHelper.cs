@@ -14,7 +14,6 @@ namespace SoundWordleCommon_namespace
             string ymd_string = string.Format("{0:D4}_{1:D2}_{2:D2}", year, month, day);
             folderPathOfThisDaysSample = m_rootSoundWordle_soundsFXPath + ymd_string;
             string infoTxtPath = folderPathOfThisDaysSample + "/" + m_INFO_TXT_fileName;
-            WebPageScanner webScanner = new WebPageScanner();
             if (WebPageScanner.GetAllWebpageText(infoTxtPath, out allText))
             {
                 errorMess = "";
