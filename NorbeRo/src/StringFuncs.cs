@@ -995,13 +995,13 @@ namespace NorbeRo
             ref string strForCaller)
         {
             strForCaller = "";
-            string wholeGameSettings_string = FileIO.GetFileContentsAsString(filePath);
+            string wholeFile_string = FileIO.GetFileContentsAsString(filePath);
             int curCharIndex = 0;
             // The first line is read even for empty content, where it is "" and matches only an
             // empty key.
             do
             {
-                string curLineStr = StringFuncs.GetNextMessageLine(ref wholeGameSettings_string, ref curCharIndex);
+                string curLineStr = StringFuncs.GetNextMessageLine(ref wholeFile_string, ref curCharIndex);
                 
                 string resultString = "";
                 if (StringFuncs.GetSecondPartOfLine_afterEqualsSign(curLineStr, strBeforeData, ref resultString))
@@ -1011,7 +1011,7 @@ namespace NorbeRo
                     return true; //we found matching line
                 }
             }
-            while (curCharIndex < wholeGameSettings_string.Length);
+            while (curCharIndex < wholeFile_string.Length);
 
             return false;
         }
