@@ -90,12 +90,8 @@ namespace NorbeRo
                     // name block?
                     if (targetPos - pos > 0)
                     {
-                        STRINGBLOCK strBlock = new STRINGBLOCK();
-                        strBlock.m_bIsVALUEblock = false;
-                        strBlock.length = targetPos - pos;
-                        strBlock.str = argsStr.Substring(pos, strBlock.length);
-
-                        ScanSearchStringForInts(ref strBlock.str, ref argsStringStructure, bScanningDoubles);
+                        string textStr = argsStr.Substring(pos, targetPos - pos);
+                        ScanSearchStringForInts(ref textStr, ref argsStringStructure, bScanningDoubles);
                     }
 
                     // val block
@@ -113,12 +109,8 @@ namespace NorbeRo
 
                     if (argsStr.Length - pos > 0)
                     {
-                        STRINGBLOCK strBlock = new STRINGBLOCK();
-                        strBlock.m_bIsVALUEblock = false;
-                        strBlock.length = argsStr.Length - pos;
-                        strBlock.str = argsStr.Substring(pos, strBlock.length);
-
-                        ScanSearchStringForInts(ref strBlock.str, ref argsStringStructure, bScanningDoubles);
+                        string textStr = argsStr.Substring(pos, argsStr.Length - pos);
+                        ScanSearchStringForInts(ref textStr, ref argsStringStructure, bScanningDoubles);
                     }
                 }
             }
